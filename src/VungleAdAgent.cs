@@ -78,8 +78,8 @@ public class VungleAdAgent : MonoBehaviour {
 	public VungleAdOrientation adOrientation = VungleAdOrientation.AutoRotate;
 	public bool soundEnabled = true;
 
-	public readonly bool autoLoadAdOnLevelLoaded = false;
-	public readonly int[] showAdInScenes = new int[0];
+	public bool autoLoadAdOnLevelLoaded = false;
+	public int[] showAdInScenes = new int[0];
 
 	/// <summary>
 	/// Shared by all agents; the first Awake sets it, so later copies destroy themselves.
@@ -88,9 +88,14 @@ public class VungleAdAgent : MonoBehaviour {
 
 	#region MonoBehaviour
 	void Awake() {
+		bool isDuplicate = _instanceFound;
 		// Renames the object to the type name, which is the name the platform classes look up with
 		// GameObject.Find.
 		RetainGameObject(ref _instanceFound, gameObject, GetType().ToString());
+		// Only the kept agent hands the native helper in; on Android that inits with its fields.
+		if (!isDuplicate) {
+			VungleAdAndroid.Instance().SetNativeHelper(new VungleAdNativeHelper());
+		}
 	}
 
 	/// <summary>
