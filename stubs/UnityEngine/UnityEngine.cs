@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine, which does not run on these machines: only the members that the
 // plug-in, its example and its tests call, doing what Unity does with them.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
