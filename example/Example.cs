@@ -8,12 +8,17 @@ using UnityEngine;
 public static class Example {
 
 	public static int Main(string[] args) {
-		if (args.Length < 2 || (args[0] != "android" && args[0] != "ios" && args[0] != "desktop")) {
+		RuntimePlatform? named = args.Length < 2 ? null : args[0] switch {
+			"android" => RuntimePlatform.Android,
+			"ios" => RuntimePlatform.IPhonePlayer,
+			"desktop" => RuntimePlatform.LinuxPlayer,
+			_ => null
+		};
+		if (named == null) {
 			Console.WriteLine("usage: Example android|ios|desktop appId [userId]");
 			return 1;
 		}
-		RuntimePlatform platform = args[0] == "android" ? RuntimePlatform.Android
-			: args[0] == "ios" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.LinuxPlayer;
+		RuntimePlatform platform = named.Value;
 		string userId = args.Length > 2 ? args[2] : null;
 		Application.platform = platform;
 
